@@ -6,11 +6,6 @@ using System.Windows.Forms;
 namespace AutomatGenerator
 {
     /// <summary>
-    /// Typy dialogu pro ukl<75>d<EFBFBD>n<EFBFBD>, kde se p<>ep<65><70> text ve formul<75><6C>i
-    /// </summary>
-    public enum FormStateDialogType { OPEN, SAVE }
-
-    /// <summary>
     /// Fixed dialog with no control box and no taskbar entry. The marquee bar only shows activity
     /// and never reports how far the work is.
     /// </summary>
@@ -103,7 +98,7 @@ namespace AutomatGenerator
 
         public void SetTextByType()
         {
-            if (Type == FormStateDialogType.OPEN)
+            if (Type == FormStateDialogType.Open)
             {
                 this.Text = "Otevírání souboru";
                 labelText.Text = "Probíhá otevírání souboru...";

@@ -97,7 +97,7 @@ namespace AutomatGenerator
         /// </summary>
         private void _automat_RowsOrColumnsCountChanged(Object sender, RowsOrColumnsCountChangedEventArgs e)
         {
-            if (Automat.Type == AutomatType.OneDimensional)
+            if (Automat.Type == AutomatType.ONEDIMENSIONAL)
             {
                 CheckOneDimensionalHistory(e.Columns);
             }
@@ -203,7 +203,7 @@ namespace AutomatGenerator
 
         public void ToEnd()
         {
-            if (Automat.Type == AutomatType.OneDimensional)
+            if (Automat.Type == AutomatType.ONEDIMENSIONAL)
             {
                 Automat.ToEndOneDimensional();
             }

@@ -15,8 +15,8 @@ namespace AutomatGenerator
                 throw new ArgumentOutOfRangeException();
             }
 
-            Column = row;
-            Row = column;
+            Row = row;
+            Column = column;
         }
 
         #region Equal operators

@@ -235,7 +235,7 @@ namespace AutomatGenerator
                 {
                     return false;
                 }
-                if (change.Type == ChangeOnGridType.ROW)
+                if (change.Type == ChangeType.Row)
                 {
                     // The bound is inclusive, so Index may equal Rows. The Columns check below
                     // works the same way.
