@@ -48,6 +48,8 @@ namespace AutomatGenerator
             // Owner drawing with variable height makes the control raise MeasureItem and DrawItem,
             // which supply the icon and title layout.
             this.DrawMode = DrawMode.OwnerDrawVariable;
+            // Mono sizes the drop-down of a variable-height list by ItemHeight.
+            this.ItemHeight = MainForm.ComboBoxCellsItemHeight;
             this.DropDownHeight = 172;
             this.DropDownWidth = 200;
             // DropDownList forbids typed text, so the selection is always one of the cells.

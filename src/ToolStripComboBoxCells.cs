@@ -30,6 +30,8 @@ namespace AutomatGenerator
             var cb = (ComboBox)this.Control;
             // Owner-draw variable mode is needed for MeasureItem to fire.
             cb.DrawMode = DrawMode.OwnerDrawVariable;
+            // Mono sizes the drop-down of a variable-height list by ItemHeight.
+            cb.ItemHeight = MainForm.ComboBoxCellsItemHeight;
             // Room for five 34-pixel rows (170) plus border.
             this.DropDownHeight = 172;
             this.DropDownWidth = 200;
