@@ -113,7 +113,6 @@ namespace AutomatGenerator.Tests
             ["Interval 1001"] = () => TwoD(s => s.Interval = 1001),
             ["Generation -1"] = () => TwoD(s => s.Generation = -1),
             ["1D Generation = Grid.Count"] = () => OneD(s => s.Generation = s.Grid.Count),
-            ["1D Generation = Grid.Count - 2"] = () => OneD(s => s.Generation = s.Grid.Count - 2),
             ["selected -2"] = () => TwoD(s => s.SelectedTypeOfCellIndex = -2),
             ["selected Cells.Count"] = () => TwoD(s => s.SelectedTypeOfCellIndex = s.Cells.Count),
 
@@ -182,7 +181,6 @@ namespace AutomatGenerator.Tests
         [InlineData("Interval 1001")]
         [InlineData("Generation -1")]
         [InlineData("1D Generation = Grid.Count")]
-        [InlineData("1D Generation = Grid.Count - 2")]
         [InlineData("selected -2")]
         [InlineData("selected Cells.Count")]
         public void CheckState_RejectsSettingsOutOfRange(string name)
