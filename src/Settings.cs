@@ -952,15 +952,8 @@ namespace AutomatGenerator
             {
                 return null;
             }
-            Bitmap bitmap = image as Bitmap;
-            if (bitmap != null)
-            {
-                return bitmap.GetPixel(bitmap.Width / 2, bitmap.Height / 2);
-            }
-            using (Bitmap copy = new Bitmap(image))
-            {
-                return copy.GetPixel(copy.Width / 2, copy.Height / 2);
-            }
+            Bitmap bitmap = (Bitmap)image;
+            return bitmap.GetPixel(bitmap.Width / 2, bitmap.Height / 2);
         }
 
         /// <summary>
@@ -1286,16 +1279,6 @@ namespace AutomatGenerator
                 return;
             }
             AutomatType type = radioButton == radioButtonOneDimensional ? AutomatType.ONEDIMENSIONAL : AutomatType.TWODIMENSIONAL;
-            _updating = true;
-            try
-            {
-                RadioButton other = radioButton == radioButtonOneDimensional ? radioButtonTwoDimensional : radioButtonOneDimensional;
-                other.Checked = false;
-            }
-            finally
-            {
-                _updating = false;
-            }
             if (_state.Type != type)
             {
                 _state.Type = type;
@@ -1318,16 +1301,6 @@ namespace AutomatGenerator
             if (_updating || !radioButton.Checked)
             {
                 return;
-            }
-            _updating = true;
-            try
-            {
-                RadioButton other = radioButton == radioButtonMoore ? radioButtonVonNeumann : radioButtonMoore;
-                other.Checked = false;
-            }
-            finally
-            {
-                _updating = false;
             }
             _state.Neighbourhood = radioButton == radioButtonMoore ? AutomatNeighbourhoodType.Moore : AutomatNeighbourhoodType.VonNeumann;
             FillCountComboBox();
