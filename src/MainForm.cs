@@ -65,10 +65,6 @@ namespace AutomatGenerator {
         /// and that handler clears it after every save.
         /// </summary>
         private bool _saveAsFile = false;
-        /// <summary>
-        /// Set by SaveFile. After a successful save it makes the completion handler close the form.
-        /// </summary>
-        private bool _closeAfterSave = false;
 
         private string _filename = "";
 
@@ -128,6 +124,8 @@ namespace AutomatGenerator {
         /// Zde se na začátku načítá automat ze souboru.
         /// </summary>
         private void MainForm_Load(object sender, EventArgs e) {
+            // The form has scaled the board by now, so it is sized again to end above the status bar.
+            MainForm_SizeChanged(this, EventArgs.Empty);
             // The file is opened in Load rather than the constructor. OpenFile shows a modal
             // dialog owned by this form.
             if (!string.IsNullOrEmpty(SelectedFile)) {
@@ -195,12 +193,12 @@ namespace AutomatGenerator {
             DialogResult dr = MessageBox.Show("Chcete uložit automat?", "Uložení automatu",
                                               MessageBoxButtons.YesNoCancel, MessageBoxIcon.Asterisk,
                                               MessageBoxDefaultButton.Button1);
-            // Yes cancels this close and starts a save with closeAfterSave. When that save
-            // succeeds, the completion handler calls Close again. By then _fileSaved is true and
-            // _filename is set, so this handler returns without asking.
+            // Yes saves, and the save has finished when SaveFile returns. This close goes on only
+            // if the automat no longer counts as changed, so a failed or cancelled save keeps the
+            // window open.
             if (dr == DialogResult.Yes) {
-                SaveFile(true);
-                e.Cancel = true;
+                SaveFile();
+                e.Cancel = AutomatChanged();
             } else
                 if (dr == DialogResult.Cancel) {
                     // Cancel keeps the window open. No falls through and closes without saving.
@@ -762,24 +760,14 @@ namespace AutomatGenerator {
             // Continue.
             Stop();
             SetFileSaveFileDialog();
-            SaveFile(false);
+            SaveFile();
             automatView.Continue();
         }
 
         /// <summary>
         /// Saves a file (an automat). When a filename is empty, shows save dialog. 
         /// </summary>
-        /// <param name="closeAfterSave">If this parameter is false, nothing happens after saving a file. 
-        /// Otherwise an exit is raised - after a save dialog, an automat is saved and a form is closed.</param>
-        private void SaveFile(bool closeAfterSave) {
-
-            // Every call overwrites the flag, so an earlier close request does not leak into a
-            // plain save.
-            if (closeAfterSave)
-                _closeAfterSave = true;
-            else
-                _closeAfterSave = false;
-
+        private void SaveFile() {
             // jestliže je název souboru prázdný, zobrazí Uložit jako dialog, po jeho potvrzení
             // se automat uloží do souboru
             if (String.IsNullOrEmpty(_filename)) {
@@ -859,14 +847,6 @@ namespace AutomatGenerator {
             if (_saveAsFile == true)
                 SaveFileSaveFileDialogDirectory();
             _saveAsFile = false;
-
-            // A failed save never closes the form, and it clears the close request so a later save
-            // does not close it.
-            if (_closeAfterSave == true && result == true) {
-                Close();
-            } else {
-                _closeAfterSave = false;
-            }
         }
         #endregion
 

@@ -1,0 +1,148 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace AutomatGenerator.Tests
+{
+    /// <summary>
+    /// The main window run as Program.Main runs it, with an automat file as its argument.
+    /// </summary>
+    public class MainFormTests : IDisposable
+    {
+        readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+        readonly string _file;
+        MainForm _form;
+
+        public MainFormTests()
+        {
+            Directory.CreateDirectory(_folder);
+            _file = Path.Combine(_folder, "automat.atg");
+            Manager manager = Support.NewManager();
+            var cells = new List<Cell> { Support.NewCell(0, Color.White, true), Support.NewCell(1, Color.Black) };
+            Support.Apply(manager, cells, new List<Rule>(), state => { state.Rows = 5; state.Columns = 5; });
+            manager.Automat.Reset();
+            Assert.True(manager.SaveAutomatToFile(_file, 1));
+            manager.Automat.Dispose();
+        }
+
+        public void Dispose()
+        {
+            if (Directory.Exists(_folder)) Directory.Delete(_folder, true);
+        }
+
+        T Find<T>(string name) where T : Control
+        {
+            return (T)_form.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>
+        /// Shows the window on the file, set as Program.Main sets it (the file has opened when Show
+        /// returns), takes the steps while it stays open, and returns whether it then closed,
+        /// raising FormClosed, within the bound.
+        /// </summary>
+        bool Run(params Action[] steps)
+        {
+            _form = new MainForm { SelectedFile = _file };
+            bool closed = false;
+            _form.FormClosed += (sender, e) => closed = true;
+            _form.Show();
+            foreach (Action step in steps)
+            {
+                if (!closed) step();
+            }
+            DateTime end = DateTime.Now.AddSeconds(20);
+            while (!closed && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(1);
+            }
+            return closed;
+        }
+
+        /// <summary>
+        /// Paints the current cell into the first field with the left button, as a user does.
+        /// </summary>
+        void Paint()
+        {
+            typeof(AutomatView).GetMethod("OnMouseDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(Find<AutomatView>("automatView"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, 1, 1, 0) });
+        }
+
+        /// <summary>
+        /// Asks the window to close; the timer answers the question about saving, and any warning
+        /// after it, by clicking the button whose text is the answer.
+        /// </summary>
+        void CloseAnswering(string answer)
+        {
+            var answering = new System.Windows.Forms.Timer { Interval = 50 };
+            answering.Tick += (sender, e) =>
+            {
+                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Text == "Uložení automatu" || form.Text == "Ukládání souboru");
+                Button button = box == null ? null : box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer || box.Text == "Ukládání souboru");
+                if (button != null) button.PerformClick();
+            };
+            answering.Start();
+            _form.Close();
+            answering.Dispose();
+        }
+
+        [Fact]
+        public void BoardEndsAboveTheStatusBarAtStart()
+        {
+            int boardBottom = 0, statusBarTop = 0;
+            Assert.True(Run(() =>
+            {
+                boardBottom = Find<AutomatView>("automatView").Bottom;
+                statusBarTop = Find<StatusStrip>("statusStrip").Top;
+                _form.Close();
+            }));
+            Assert.InRange(boardBottom, 1, statusBarTop);
+        }
+
+        [Theory]
+        [InlineData("Yes", true, false)]
+        [InlineData("No", false, false)]
+        [InlineData("Cancel", false, true)]
+        public void ClosingAChangedAutomatAsksWhetherToSaveIt(string answer, bool saved, bool staysOpen)
+        {
+            byte[] before = File.ReadAllBytes(_file);
+            bool open = false;
+            Assert.True(Run(Paint, () => CloseAnswering(answer), () =>
+            {
+                open = !_form.IsDisposed;
+                CloseAnswering("No");
+            }));
+            Assert.Equal(saved, !before.SequenceEqual(File.ReadAllBytes(_file)));
+            Assert.Equal(staysOpen, open);
+        }
+
+        [Fact]
+        public void AFailedSaveOnClosingKeepsTheWindowOpen()
+        {
+            bool open = false;
+            Assert.True(Run(Paint, () =>
+            {
+                Directory.Delete(_folder, true);
+                CloseAnswering("Yes");
+            }, () =>
+            {
+                open = !_form.IsDisposed;
+                CloseAnswering("No");
+            }));
+            Assert.True(open);
+        }
+
+        [Fact]
+        public void HelpPageDeclaresItsEncodingInTheFormThatCHMViewersRead()
+        {
+            string page = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../../help/control-window-main.html"));
+            Assert.Contains("<meta http-equiv=\"Content-Type\" content=\"text/html; charset=utf-8\">", page);
+        }
+    }
+}
