@@ -197,6 +197,7 @@ namespace AutomatGenerator {
             // if the automat no longer counts as changed, so a failed or cancelled save keeps the
             // window open.
             if (dr == DialogResult.Yes) {
+                SetFileSaveFileDialog();
                 SaveFile();
                 e.Cancel = AutomatChanged();
             } else

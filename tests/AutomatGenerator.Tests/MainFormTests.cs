@@ -18,6 +18,7 @@ namespace AutomatGenerator.Tests
         readonly string _folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         readonly string _file;
         MainForm _form;
+        string _cancelledDialog;
 
         public MainFormTests()
         {
@@ -76,16 +77,24 @@ namespace AutomatGenerator.Tests
 
         /// <summary>
         /// Asks the window to close; the timer answers the question about saving, and any warning
-        /// after it, by clicking the button whose text is the answer.
+        /// after it, by clicking the button whose text is the answer, and cancels any other
+        /// dialog, keeping its title in _cancelledDialog.
         /// </summary>
         void CloseAnswering(string answer)
         {
             var answering = new System.Windows.Forms.Timer { Interval = 50 };
             answering.Tick += (sender, e) =>
             {
-                Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(form => form.Text == "Uložení automatu" || form.Text == "Ukládání souboru");
-                Button button = box == null ? null : box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer || box.Text == "Ukládání souboru");
-                if (button != null) button.PerformClick();
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form != _form && !(form is FormOpenSaveSettings)).ToList())
+                {
+                    Button button = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer || box.Text == "Ukládání souboru");
+                    if (box.Text != "Uložení automatu" && box.Text != "Ukládání souboru")
+                    {
+                        _cancelledDialog = box.Text;
+                        box.Close();
+                    }
+                    else if (button != null) button.PerformClick();
+                }
             };
             answering.Start();
             _form.Close();
@@ -135,6 +144,24 @@ namespace AutomatGenerator.Tests
                 open = !_form.IsDisposed;
                 CloseAnswering("No");
             }));
+            Assert.True(open);
+        }
+
+        [Fact]
+        public void ClosingAnAutomatWithNoFileOffersItsSaveAsDialog()
+        {
+            bool open = false;
+            Assert.True(Run(Paint, () =>
+            {
+                // The automat has no file yet, as after Nový and new cell types in Možnosti.
+                typeof(MainForm).GetField("_filename", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_form, "");
+                CloseAnswering("Yes");
+            }, () =>
+            {
+                open = !_form.IsDisposed;
+                CloseAnswering("No");
+            }));
+            Assert.Equal("Uložit jako soubor AutomatGenerator", _cancelledDialog);
             Assert.True(open);
         }
 
