@@ -197,7 +197,6 @@ namespace AutomatGenerator {
             // if the automat no longer counts as changed, so a failed or cancelled save keeps the
             // window open.
             if (dr == DialogResult.Yes) {
-                SetFileSaveFileDialog();
                 SaveFile();
                 e.Cancel = AutomatChanged();
             } else
@@ -760,7 +759,6 @@ namespace AutomatGenerator {
             // Stops the automat, saves under the current name or asks for one, then calls
             // Continue.
             Stop();
-            SetFileSaveFileDialog();
             SaveFile();
             automatView.Continue();
         }
@@ -772,6 +770,8 @@ namespace AutomatGenerator {
             // jestliže je název souboru prázdný, zobrazí Uložit jako dialog, po jeho potvrzení
             // se automat uloží do souboru
             if (String.IsNullOrEmpty(_filename)) {
+                // The image export shares this dialog, so it is set up for automat files first.
+                SetFileSaveFileDialog();
                 if (_saveFileDialog.ShowDialog() == DialogResult.OK) {
                     SaveToFile(_saveFileDialog.FileName, true);
                 }

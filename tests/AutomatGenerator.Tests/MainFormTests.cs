@@ -19,6 +19,7 @@ namespace AutomatGenerator.Tests
         readonly string _file;
         MainForm _form;
         string _cancelledDialog;
+        bool _stayedOpen;
 
         public MainFormTests()
         {
@@ -87,18 +88,30 @@ namespace AutomatGenerator.Tests
             {
                 foreach (Form box in Application.OpenForms.Cast<Form>().Where(form => form != _form && !(form is FormOpenSaveSettings)).ToList())
                 {
-                    Button button = box.Controls.OfType<Button>().FirstOrDefault(b => b.Text.Replace("&", "") == answer || box.Text == "Ukládání souboru");
-                    if (box.Text != "Uložení automatu" && box.Text != "Ukládání souboru")
+                    if (box.Text == "Uložení automatu")
+                        box.Controls.OfType<Button>().FirstOrDefault(button => button.Text.Replace("&", "") == answer)?.PerformClick();
+                    else if (box.Text == "Ukládání souboru")
+                        box.Controls.OfType<Button>().FirstOrDefault()?.PerformClick();
+                    else
                     {
                         _cancelledDialog = box.Text;
                         box.Close();
                     }
-                    else if (button != null) button.PerformClick();
                 }
             };
             answering.Start();
             _form.Close();
             answering.Dispose();
+        }
+
+        /// <summary>
+        /// The last step, taken only while the window is still open: records that, then closes
+        /// it without saving.
+        /// </summary>
+        void CloseWithoutSaving()
+        {
+            _stayedOpen = !_form.IsDisposed;
+            CloseAnswering("No");
         }
 
         [Fact]
@@ -121,48 +134,33 @@ namespace AutomatGenerator.Tests
         public void ClosingAChangedAutomatAsksWhetherToSaveIt(string answer, bool saved, bool staysOpen)
         {
             byte[] before = File.ReadAllBytes(_file);
-            bool open = false;
-            Assert.True(Run(Paint, () => CloseAnswering(answer), () =>
-            {
-                open = !_form.IsDisposed;
-                CloseAnswering("No");
-            }));
+            Assert.True(Run(Paint, () => CloseAnswering(answer), CloseWithoutSaving));
             Assert.Equal(saved, !before.SequenceEqual(File.ReadAllBytes(_file)));
-            Assert.Equal(staysOpen, open);
+            Assert.Equal(staysOpen, _stayedOpen);
         }
 
         [Fact]
         public void AFailedSaveOnClosingKeepsTheWindowOpen()
         {
-            bool open = false;
             Assert.True(Run(Paint, () =>
             {
                 Directory.Delete(_folder, true);
                 CloseAnswering("Yes");
-            }, () =>
-            {
-                open = !_form.IsDisposed;
-                CloseAnswering("No");
-            }));
-            Assert.True(open);
+            }, CloseWithoutSaving));
+            Assert.True(_stayedOpen);
         }
 
         [Fact]
         public void ClosingAnAutomatWithNoFileOffersItsSaveAsDialog()
         {
-            bool open = false;
             Assert.True(Run(Paint, () =>
             {
                 // The automat has no file yet, as after Nový and new cell types in Možnosti.
                 typeof(MainForm).GetField("_filename", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(_form, "");
                 CloseAnswering("Yes");
-            }, () =>
-            {
-                open = !_form.IsDisposed;
-                CloseAnswering("No");
-            }));
+            }, CloseWithoutSaving));
             Assert.Equal("Uložit jako soubor AutomatGenerator", _cancelledDialog);
-            Assert.True(open);
+            Assert.True(_stayedOpen);
         }
 
         [Fact]
