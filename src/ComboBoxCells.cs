@@ -75,12 +75,14 @@ namespace AutomatGenerator
                 // forming a frame.
                 e.Graphics.FillRectangle(Brushes.Gray, new Rectangle(e.Bounds.Left + 6, e.Bounds.Top + 6, 22, 22));
                 e.Graphics.DrawImage(cell.Image, new Rectangle(e.Bounds.Left + 7, e.Bounds.Top + 7, 20, 20));
-                e.Graphics.DrawString(cell.Title, e.Font, new SolidBrush(e.ForeColor), e.Bounds.Left + 34, e.Bounds.Top + 10);
+                using (var brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(cell.Title, e.Font, brush, e.Bounds.Left + 34, e.Bounds.Top + 10);
             }
             else if (e.Index > -1)
             {
                 Cell cell = Items[e.Index] as Cell;
-                e.Graphics.DrawString(cell.Title, e.Font, new SolidBrush(e.ForeColor), e.Bounds.Left, e.Bounds.Top);
+                using (var brush = new SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(cell.Title, e.Font, brush, e.Bounds.Left, e.Bounds.Top);
             }
 
             e.DrawFocusRectangle();

@@ -37,14 +37,14 @@ namespace AutomatGenerator
         }
 
         /// <summary>
-        /// Copies the bytes into a second stream that is not rewound before the image is read from
-        /// it.
+        /// Copies the bytes into a second stream that is rewound before the image is read from it.
         /// </summary>
         public static System.Drawing.Image ToImage(this byte[] bytes)
         {
             var data = new MemoryStream(bytes);
             var output = new MemoryStream();
             output.Write(data.ToArray(), 0, (int)data.Length);
+            output.Position = 0;
             return System.Drawing.Image.FromStream(output);
         }
 
@@ -71,8 +71,8 @@ namespace AutomatGenerator
 
         public static bool Equals(this List<Cell[]> list, List<Cell[]> otherList)
         {
-            Cell[] listFirstRow = new Cell[list.Count * list.First().Count()];
-            Cell[] otherListFirstRow = new Cell[otherList.Count * otherList.First().Count()];
+            Cell[] listFirstRow = list.SelectMany(row => row).ToArray();
+            Cell[] otherListFirstRow = otherList.SelectMany(row => row).ToArray();
             return listFirstRow.SequenceEqual(otherListFirstRow);
         }
 

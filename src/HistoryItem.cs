@@ -70,9 +70,8 @@ namespace AutomatGenerator
 				return true;
 			}
 
-			// The cast assumes other is also one-dimensional; a two-dimensional item here throws
-			// InvalidCastException instead of returning false.
-			if (Row.SequenceEqual(((OneDimensionalHistoryItem)other).Row))
+			// An item of another kind, such as a two-dimensional one, is never equal.
+			if (other is OneDimensionalHistoryItem && Row.SequenceEqual(((OneDimensionalHistoryItem)other).Row))
 			{
 				// Equal rows alone are not enough: an addition and a deletion of the same row are
 				// different items.

@@ -670,7 +670,8 @@ namespace AutomatGenerator {
             SetOpenFileDialogDirectory();
             if (_openFileDialog.ShowDialog() == DialogResult.OK) {
                 OpenFile(_openFileDialog.FileName);
-            }
+            } else
+                automatView.Continue();
         }
 
         private bool ShowOverwriteAutomatMessage() {

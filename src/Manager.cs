@@ -50,14 +50,14 @@ namespace AutomatGenerator
 
             TwoDimensionalHistoryItem o2 = other as TwoDimensionalHistoryItem;
 
-            return Grid.BytesEquals(o2.Grid) && 
+            return o2 != null && Grid.BytesEquals(o2.Grid) && 
                    ChangedRows.SequenceEqual(o2.ChangedRows) &&
                    ChangedColumns.SequenceEqual(o2.ChangedColumns);          
         }
 
         public override int GetHashCode()
         {
-            return Grid.GetHashCode() ^ ChangedRows.GetHashCode() ^ ChangedColumns.GetHashCode();
+            return Grid.Length ^ ChangedRows.Count ^ ChangedColumns.Count;
         }
     }
 
@@ -350,6 +350,7 @@ namespace AutomatGenerator
                     System.Drawing.Imaging.Encoder myEncoder = System.Drawing.Imaging.Encoder.Quality;
 
                     // Quality 100 gives the highest JPEG quality the encoder supports.
+                    using (bitmap)
                     using (EncoderParameters myEncoderParameters = new EncoderParameters(1))
                     {
                         EncoderParameter myEncoderParameter = new EncoderParameter(myEncoder, 100L);
@@ -359,9 +360,10 @@ namespace AutomatGenerator
                 }
                 else
                 {
-                    Image bitmap = Automat.GetImage();
-
-                    bitmap.Save(filename, ImageFormat.Png);
+                    using (Image bitmap = Automat.GetImage())
+                    {
+                        bitmap.Save(filename, ImageFormat.Png);
+                    }
                 }
 
                 saved = true;

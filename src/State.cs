@@ -400,7 +400,7 @@ namespace AutomatGenerator
 
         public override int GetHashCode()
         {
-            return Cells.GetHashCode() ^ Rules.GetHashCode() ^ Grid.GetHashCode();
+            return Cells.Count ^ Rules.Count ^ Grid.Count;
         }
 
 
@@ -553,7 +553,7 @@ namespace AutomatGenerator
 
         public override int GetHashCode()
         {
-            return Cells.GetHashCode() ^ Rules.GetHashCode() ^ Grid.GetHashCode();
+            return Cells.Count ^ Rules.Count ^ Grid.Count;
         }
 
     }

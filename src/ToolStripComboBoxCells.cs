@@ -53,12 +53,14 @@ namespace AutomatGenerator
                 // frame. Text starts at 34 = 6 + 22 + 6.
                 e.Graphics.FillRectangle(System.Drawing.Brushes.Gray, new System.Drawing.Rectangle(e.Bounds.Left + 6, e.Bounds.Top + 6, 22, 22));
                 e.Graphics.DrawImage(cell.Image, new System.Drawing.Rectangle(e.Bounds.Left + 7, e.Bounds.Top + 7, 20, 20));
-                e.Graphics.DrawString(cell.Title, e.Font, new System.Drawing.SolidBrush(e.ForeColor), e.Bounds.Left + 34, e.Bounds.Top + 10);
+                using (var brush = new System.Drawing.SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(cell.Title, e.Font, brush, e.Bounds.Left + 34, e.Bounds.Top + 10);
             }
             else if (e.Index > -1)
             {
                 var cell = this.Items[e.Index] as Cell;
-                e.Graphics.DrawString(cell.Title, e.Font, new System.Drawing.SolidBrush(e.ForeColor), e.Bounds.Left, e.Bounds.Top);
+                using (var brush = new System.Drawing.SolidBrush(e.ForeColor))
+                    e.Graphics.DrawString(cell.Title, e.Font, brush, e.Bounds.Left, e.Bounds.Top);
             }
 
             e.DrawFocusRectangle();

@@ -133,6 +133,12 @@ namespace AutomatGenerator
                 return true;
             }
 
+            // If the other rule is not a two-dimensional rule, return false.
+            if (!(other is TwoDimensionalRule))
+            {
+                return false;
+            }
+
             var otherRule = (TwoDimensionalRule) other;
 
             if (FromIndex.Equals(other.FromIndex))

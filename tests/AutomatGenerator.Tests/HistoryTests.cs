@@ -73,5 +73,14 @@ namespace AutomatGenerator.Tests
             Assert.Empty(history.Buffer);
             Assert.Equal(0, history.BufferPosition);
         }
+
+        [Fact]
+        public void ItemsOfTheOtherDimensionAreNotEqual()
+        {
+            HistoryItem twoDimensional = new TwoDimensionalHistoryItem { Grid = new byte[] { 1 } };
+
+            Assert.False(Item(1).Equals(twoDimensional));
+            Assert.False(twoDimensional.Equals(Item(1)));
+        }
     }
 }

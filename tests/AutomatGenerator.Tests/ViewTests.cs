@@ -182,6 +182,10 @@ namespace AutomatGenerator.Tests
             Assert.Null(other.Automat.Grid[0][0]);
             Assert.Same(other.Automat.Cells[0], other.Automat.DefaultCell);
             Assert.Same(other.Automat.Cells[1], ((TwoDimensionalRule)other.Automat.Rules[0]).NeighbourCell);
+
+            // One field painted otherwise makes another state.
+            other.Automat.Grid[0][0] = other.Automat.Cells[1];
+            Assert.False(_manager.GetState(1) == other.GetState(1));
         }
 
         [Fact]
