@@ -71,9 +71,7 @@ namespace AutomatGenerator
 
         public static bool Equals(this List<Cell[]> list, List<Cell[]> otherList)
         {
-            Cell[] listFirstRow = list.SelectMany(row => row).ToArray();
-            Cell[] otherListFirstRow = otherList.SelectMany(row => row).ToArray();
-            return listFirstRow.SequenceEqual(otherListFirstRow);
+            return list.SelectMany(row => row).SequenceEqual(otherList.SelectMany(row => row));
         }
 
         public static IList<T> Clone<T>(this IList<T> listToClone) where T : ICloneable
